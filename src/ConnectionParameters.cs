@@ -211,9 +211,6 @@ namespace ForeignMigratorCore
         {
             try
             {
-                // Set to false first so that a failed EndGetHostEntry still leaves a definite
-                // answer.
-                m_IsLocal = false;
                 m_hostEntry = Dns.EndGetHostEntry(ar);
                 m_IsLocal = IsLocalAddress(m_hostEntry);
                 // The lock matches CloseEvent, so the event is not set after it has been closed.
@@ -223,7 +220,8 @@ namespace ForeignMigratorCore
                         m_ResultEvent.Set();
                 }
             }
-            catch (Exception) { }
+            // Only a failed lookup sets false here, so a reader never sees false before the answer.
+            catch (Exception) { m_IsLocal = false; }
         }
 
         /// <summary>
