@@ -213,15 +213,16 @@ namespace ForeignMigratorCore
             {
                 m_hostEntry = Dns.EndGetHostEntry(ar);
                 m_IsLocal = IsLocalAddress(m_hostEntry);
-                // The lock matches CloseEvent, so the event is not set after it has been closed.
-                lock (this)
-                {
-                    if (m_ResultEvent != null)
-                        m_ResultEvent.Set();
-                }
             }
             // Only a failed lookup sets false here, so a reader never sees false before the answer.
             catch (Exception) { m_IsLocal = false; }
+            // The lock matches CloseEvent, so the event is not set after it has been closed. It is
+            // set after a failed lookup too, so a waiting reader does not wait out the timeout.
+            lock (this)
+            {
+                if (m_ResultEvent != null)
+                    m_ResultEvent.Set();
+            }
         }
 
         /// <summary>
@@ -280,6 +281,8 @@ namespace ForeignMigratorCore
             // A missing host entry happens after deserialization, since m_hostEntry is not
             // serialized.
             if (m_hostEntry == null) checkForLocal(true); //when called from serialized object initiated on srv side
+            // No address is known when the lookup failed, timed out or had no URI to look up.
+            if (m_hostEntry == null) return false;
 
             IPAddress firstIpV4 = null;
             bool hasIpV6 = false;

@@ -38,9 +38,6 @@ namespace ForeignMigratorCore
         { }
     }
 
-    /// <summary>
-    /// Has no serialization constructor, so deserialization would fail.
-    /// </summary>
     [Serializable]
     public sealed class ConnectionLostException : MigratorException
     {
@@ -49,6 +46,10 @@ namespace ForeignMigratorCore
 
         public ConnectionLostException(string message, Exception innerException)
             : base(message, innerException)
+        { }
+
+        private ConnectionLostException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         { }
     }
 

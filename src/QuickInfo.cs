@@ -77,8 +77,9 @@ namespace ForeignMigratorCore
                 List<string> ipTargetList = null;
                 string[] selectedObjects = null;                
                 // actualLevel is the current nesting depth of reseller, client and domain
-                // elements. Names are taken only while desiredLevel is below it, so once a name is
-                // left out, desiredLevel is raised and descendants are skipped.
+                // elements. Names and IPs are read only while desiredLevel is below it. Once a name
+                // is left out, desiredLevel is raised, so the object's IPs are skipped and no
+                // descendant is taken; their names are still read to keep the level stack in step.
                 int actualLevel = 0;
                 int desiredLevel = 0;
                 Stack<int> nameLevels = new Stack<int>();                
@@ -158,7 +159,7 @@ namespace ForeignMigratorCore
                                         // is compared with ordinal-culture BinarySearch, so case
                                         // counts.
                                         string name = xr.ReadString();
-                                        if (selectedObjects == null || Array.BinarySearch<string>(selectedObjects, name) >= 0)
+                                        if (desiredLevel == 0 && (selectedObjects == null || Array.BinarySearch<string>(selectedObjects, name) >= 0))
                                             targetList.Add(name);
                                         else
                                             desiredLevel = actualLevel;

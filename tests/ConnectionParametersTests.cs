@@ -81,6 +81,11 @@ namespace ForeignMigratorCore.Tests
             Assert.True(samba.SwitchToIpV4());
             Assert.Equal("127.0.0.1", samba.m_HostName);
             Assert.Equal("http://127.0.0.1:8443/", samba.m_URI);
+
+            // Nothing to look up: no address is known, so nothing is switched.
+            ConnectionParameters noUri = new ConnectionParameters { m_HostName = "localhost", m_URI = "" };
+            noUri.Transport = ConnectionParameters.TransportType.Samba;
+            Assert.False(noUri.SwitchToIpV4());
         }
     }
 }

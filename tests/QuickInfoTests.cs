@@ -48,14 +48,14 @@ namespace ForeignMigratorCore.Tests
         public void SelectionKeepsNamesItHoldsAndDropsIpsOfObjectsLeftOut()
         {
             Dictionary<string, object> backupParams;
-            // cli1 is left out (case counts), yet its domain a.test is judged by the domain list.
-            string[][] found = Parse(Xml, out backupParams, null, new[] { "CLI1", "cli2" }, new[] { "a.test" });
+            // cli1 is left out (case counts), and with it its domain a.test, though the domain list holds it.
+            string[][] found = Parse(Xml, out backupParams, null, new[] { "CLI1", "cli2" }, new[] { "a.test", "c.test" });
 
             Assert.Equal(new[] { "res1" }, found[0]);
             Assert.Equal(new[] { "cli2" }, found[1]);
-            Assert.Equal(new[] { "a.test" }, found[2]);
+            Assert.Equal(new[] { "c.test" }, found[2]);
             Assert.Equal(new[] { "192.0.2.1", "192.0.2.4" }, found[3]);
-            Assert.Empty(found[4]);
+            Assert.Equal(new[] { "192.0.2.5" }, found[4]);
         }
 
         [Fact]
